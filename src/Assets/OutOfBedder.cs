@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class OutOfBedder : MonoBehaviour {
+
+	public Animator animator;
+
+	// Update is called once per frame
+	void Update () {
+	
+		if (Input.GetKeyDown(KeyCode.LeftArrow)) {
+			print("L");
+			animator.SetTrigger("StepR");
+			animator.ResetTrigger("StepL");
+		}
+		if (Input.GetKeyDown(KeyCode.RightArrow)) {
+			print("R");
+			animator.SetTrigger("StepL");
+			animator.ResetTrigger("StepR");
+		}
+
+	}
+}
