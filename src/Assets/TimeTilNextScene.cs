@@ -106,8 +106,8 @@ public class TimeTilNextScene : MonoBehaviour {
 				audioo.GetComponent<AudioSource>().volume = 0f;
 				Application.LoadLevel("TitleScene");
 			} else {
-				Debug.Log ("loading " + NextSceneName);
 				NextSceneName = sceneList[sceneindex].name;
+				Debug.Log ("loading " + NextSceneName);
 				Application.LoadLevel (NextSceneName);
 			}
 		}
