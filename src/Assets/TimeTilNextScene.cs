@@ -102,8 +102,8 @@ public class TimeTilNextScene : MonoBehaviour {
 		if (_time > time) {
 			sceneindex++;
 			if (sceneindex >= sceneList.Length) {
-				GameObject audioo = GameObject.Find("Audio Source");
-				audioo.GetComponent<AudioSource>().volume = 0f;
+				GameObject music = GameObject.Find("Audio Source");
+				music.GetComponent<AudioSource>().volume = 0f;
 				Application.LoadLevel("TitleScene");
 			} else {
 				NextSceneName = sceneList[sceneindex].name;
